@@ -2,6 +2,16 @@ using UnityEngine;
 using System;
 
 /// <summary>
+/// 復帰時の状態。スリープしていた時間で決まる。
+/// </summary>
+public enum WAKEUP_CONDITION {
+	NO_TROUBLE,
+	UNION,
+	UNION_WITH_ALERT,
+	BANKRUPT
+}
+
+/// <summary>
 /// All state lives in PlayerPrefs. The static fields are caches that Init fills, so Init must run
 /// before any boost check.
 /// </summary>
@@ -56,7 +66,7 @@ public class DataManager {
 
 	//========================================================
 	
-	private const string PP_BOOST_UNION_START_TIME = "isBoost2000";
+	private const string PP_BOOST_UNION_START_TIME = "isBoostUnion";
 	//========================================================
 
 	private const string PP_IS_SLEEPING_CONDITION = "isSleepingCondition";

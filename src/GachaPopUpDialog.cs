@@ -68,15 +68,15 @@ public class GachaPopUpDialog : DefaultPopUpDialog
     {
         // Rounds up to a whole percent, e.g. a ratio of 1.234 gives 124.
         per = Mathf.CeilToInt(ratio * 100);
-        if (ID == SPECIAL_ITEM_INDEX.BOOST_2000)
+        if (ID == SPECIAL_ITEM_INDEX.BOOST_400)
         {
-            // Name indexes: 1 for BOOST_2000, 2 for BOOST_400, 3 for anything else.
+            // Name indexes: 1 for BOOST_400, 2 for BOOST_2000, 3 for anything else.
             Title.text = ItemManager.SPECIAL_ITEM_NAME[1];
             Icon.sprite = AchieveManager.Instance.LongIcon[ItemManager.GetSpecialIconIndexByID(ID)];
             this.Decription.text = "自動売上が増加";
             this.valueString = "72時間、自動売上が" + per + "%増加";
         }
-        else if (ID == SPECIAL_ITEM_INDEX.BOOST_400)
+        else if (ID == SPECIAL_ITEM_INDEX.BOOST_2000)
         {
             Title.text = ItemManager.SPECIAL_ITEM_NAME[2];
             Icon.sprite = AchieveManager.Instance.LongIcon[ItemManager.GetSpecialIconIndexByID(ID)];

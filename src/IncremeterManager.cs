@@ -81,9 +81,9 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 			}
 
 			WAKEUP_CONDITION cond = DataManager.CalculateConditoinBySleep();
-			// A wake-up condition other than NONE stores the condition and skips earning for this
-			// sleep.
-			if(cond != WAKEUP_CONDITION.NONE ){
+			// A wake-up condition other than NO_TROUBLE stores the condition and skips earning for
+			// this sleep.
+			if(cond != WAKEUP_CONDITION.NO_TROUBLE ){
 				DataManager.SetSleepingCondition(cond);
 				DataManager.ClearAppIntoSleepTime();
 				DataManager.SaveData();
@@ -320,23 +320,24 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 	}
 
 	/// <summary>
-	/// Drain and union conditions discard sleeping capital before popups; the condition is always
-	/// cleared after.
+	/// Bankrupt and union conditions discard sleeping capital before popups, and bankruptcy is
+	/// counted; the condition is always cleared after.
 	/// </summary>
 	public void CheckSleepingCapital(){
 
 		int condition = DataManager.GetSleepingCondition();
-		if(condition == (int)WAKEUP_CONDITION.DRAIN){ //bankruptcy
+		if(condition == (int)WAKEUP_CONDITION.BANKRUPT){ //bankruptcy
 			DataManager.ClearSleepingCapital();
+			DataManager.Bankrupt();
 			SingletonMonoBehaviour<PopUpManager>.Instance.PopBankruptPopUp();
 
 
-		} else if(condition == (int)WAKEUP_CONDITION.UNION_COMPLETE){ //union complete
+		} else if(condition == (int)WAKEUP_CONDITION.UNION_WITH_ALERT){ //union complete
 			DataManager.ClearSleepingCapital();
 			SingletonMonoBehaviour<PopUpManager>.Instance.PopUnionPopUp(true);
 
 
-		} else if(condition == (int)WAKEUP_CONDITION.UNION_STRIKE){ //union strike
+		} else if(condition == (int)WAKEUP_CONDITION.UNION){ //union strike
 			DataManager.ClearSleepingCapital();
 			SingletonMonoBehaviour<PopUpManager>.Instance.PopUnionPopUp(false);
 		}

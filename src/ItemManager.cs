@@ -1,6 +1,21 @@
 using UnityEngine;
 
 /// <summary>
+/// スペシャルアイテムの種類。SpecialItemBtn のスロット 0〜8 の順。
+/// </summary>
+public enum SPECIAL_ITEM_INDEX {
+	STARTER_SET,
+	BOOST_400,
+	BOOST_2000,
+	CAMERA,
+	KSK,
+	DEBUG_RESET_CAPITAL,
+	DEBUG_RESET_SPECIAL,
+	DEBUG_ADD_CAPITAL_A_HUNDRED_MILLION,
+	DEBUG_ALL_ITEM_LEVEL_1_WITHOUT_PLANET
+}
+
+/// <summary>
 /// Static tables for items; arrays of one kind are parallel and indexed by item id.
 /// </summary>
 public class ItemManager {
@@ -97,7 +112,7 @@ public const float ITEM_COST_RATIO_BY_JUMP_UP_LEVEL = 1.30f;
 	/// NEED_COUNTRY_LEVEL_BUYING_WORLD depends on those constants keeping their current values.
 	/// </summary>
 	public static int GetSpecialIconIndexByID(SPECIAL_ITEM_INDEX ID){
-		if(ID == SPECIAL_ITEM_INDEX.OKAIDOKU){
+		if(ID == SPECIAL_ITEM_INDEX.STARTER_SET){
 			return 21;
 		} else if(ID == SPECIAL_ITEM_INDEX.BOOST_2000){
 			return 14;

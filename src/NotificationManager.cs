@@ -28,10 +28,9 @@ public class NotificationManager : object {
 		addNotification(3,"労組が結成されたようです！","社長が来ないので労働者が団結しました！",24*60*60); //24時間
 		addNotification(4,"社長！社員が激怒してます！","社長！方針頂けないと会社が回りません！",48*60*60); //48時間
 		addNotification(5,"社長！もう限界です！","社長…限界です…今すぐ会社に戻ってください！",72*60*60); //72時間
-		// This reuses id 5 with the 72-hour reminder.
-		addNotification(5,"社長！倒産します…","社長…1時間以内に決済頂けないと倒産します…",95*60*60); //95時間
-		addNotification(6,"社長…倒産しました…","社長！倒産しました…責任とってください…",96*60*60+60); //96時間
-		addNotification(7, "社員が路頭に…", "社員達が路頭を迷ってます…助けて！", 120*60*60); //120時間
+		addNotification(6,"社長！倒産します…","社長…1時間以内に決済頂けないと倒産します…",95*60*60); //95時間
+		addNotification(7,"社長…倒産しました…","社長！倒産しました…責任とってください…",96*60*60+60); //96時間
+		addNotification(8, "社員が路頭に…", "社員達が路頭を迷ってます…助けて！", 120*60*60); //120時間
 	}
 
 	public static void addNotification(int id, string titleAndroid,string message, int delaySeconds){
