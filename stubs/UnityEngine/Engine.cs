@@ -150,8 +150,11 @@ namespace UnityEngine {
 			return found;
 		}
 
-		/// <summary>One frame: Start where due, Update, coroutines and Invoke, then the end of the frame.</summary>
-		internal static void Frame() {
+		/// <summary>
+		/// One frame: Start where due, Update, coroutines and Invoke, then the end of the frame.
+		/// True when a screen was loaded at its end.
+		/// </summary>
+		internal static bool Frame() {
 			frames++;
 			var scripts = Scripts();
 			foreach (var mb in scripts) {
@@ -178,7 +181,7 @@ namespace UnityEngine {
 			}
 			Resume(false);
 			Resume(true);
-			EndOfFrame();
+			return EndOfFrame();
 		}
 
 		internal static void Pause(bool paused) {
@@ -223,7 +226,7 @@ namespace UnityEngine {
 			calls.Add(new Call { owner = owner, method = method, at = time + delay });
 		}
 
-		private static void EndOfFrame() {
+		private static bool EndOfFrame() {
 			while (doomed.Count > 0) {
 				var list = doomed.ToArray();
 				doomed.Clear();
@@ -240,7 +243,9 @@ namespace UnityEngine {
 					}
 				}
 				Build(screens[screen]);
+				return true;
 			}
+			return false;
 		}
 
 		private static void Kill(Object o) {
