@@ -1,5 +1,5 @@
 // Stand-in for the Area730 device notifications plug-in: the device keeps one notification per id,
-// a later one with the same id replacing it. Each scheduled one is printed.
+// a later one with the same id replacing it. Each scheduled one is printed, and so is cancelling.
 using System;
 using System.Collections.Generic;
 
@@ -39,6 +39,7 @@ namespace Area730.Notifications {
 
 		public static void cancelAll() {
 			scheduled.Clear();
+			Console.WriteLine("notifications: all cancelled");
 		}
 	}
 }

@@ -107,7 +107,7 @@ public static class Player {
 		Console.WriteLine("no method " + method + " on " + target);
 	}
 
-	/// <summary>Each active object's path with its Text, its Image's sprite, its Button and its scripts.</summary>
+	/// <summary>Each active object's path with its Text, its Image's sprite, its Button, its tween and its scripts.</summary>
 	private static void Show() {
 		foreach (var go in Engine.ActiveObjects()) {
 			var parts = new List<string> { PathOf(go.transform) };
@@ -115,12 +115,15 @@ public static class Player {
 				var text = c as Text;
 				var image = c as Image;
 				var button = c as Button;
+				var tween = c as EasyTween;
 				if (text != null) {
 					parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"" + (text.color.Equals(Color.black) ? "" : " " + text.color));
 				} else if (image != null) {
 					parts.Add("<" + (image.sprite == null ? "" : image.sprite.name) + ">");
 				} else if (button != null) {
 					parts.Add(button.enabled && button.interactable ? "[can press]" : "[cannot press]");
+				} else if (tween != null) {
+					parts.Add(tween.open ? "(open)" : "(closed)");
 				} else if (c.GetType().Assembly == game) {
 					parts.Add("{" + c.GetType().Name + "}");
 				}
