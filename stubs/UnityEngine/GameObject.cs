@@ -109,13 +109,6 @@ namespace UnityEngine {
 			get { return children.Count; }
 		}
 
-		private List<Transform> Siblings() {
-			if (parent != null) {
-				return parent.children;
-			}
-			return null;
-		}
-
 		public void SetParent(Transform newParent) {
 			if (parent != null) {
 				parent.children.Remove(this);
@@ -137,19 +130,15 @@ namespace UnityEngine {
 			return children[index];
 		}
 
+		/// <summary>The place among the parent's children; the scripts only order children.</summary>
 		public int GetSiblingIndex() {
-			var siblings = Siblings();
-			return siblings == null ? Engine.roots.IndexOf(gameObject) : siblings.IndexOf(this);
+			return parent.children.IndexOf(this);
 		}
 
 		/// <summary>Moves this transform among its siblings; the index is clamped to their range.</summary>
 		public void SetSiblingIndex(int index) {
-			var siblings = Siblings();
-			if (siblings == null) {
-				return;
-			}
-			siblings.Remove(this);
-			siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
+			parent.children.Remove(this);
+			parent.children.Insert(Math.Max(0, Math.Min(index, parent.children.Count)), this);
 		}
 
 		public Transform FindChild(string name) {

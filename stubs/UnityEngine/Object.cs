@@ -51,8 +51,7 @@ namespace UnityEngine {
 		}
 
 		public static void DontDestroyOnLoad(Object target) {
-			var go = target as GameObject ?? ((Component)target).gameObject;
-			Engine.kept.Add(go.transform.root.gameObject);
+			Engine.kept.Add(((GameObject)target).transform.root.gameObject);
 		}
 
 		public static Object FindObjectOfType(Type type) {
