@@ -94,8 +94,7 @@ public static class Player {
 				try {
 					m.Invoke(c, null);
 				} catch (TargetInvocationException e) {
-					Engine.errors.Add(e.InnerException);
-					Debug.LogError(e.InnerException);
+					Engine.Report(e.InnerException);
 				}
 				// A screen that the press loaded gets its first frame too, so that it shows itself.
 				if (Engine.Frame()) {

@@ -107,10 +107,15 @@ namespace UnityEngine {
 			try {
 				return m.Invoke(target, args);
 			} catch (TargetInvocationException e) {
-				errors.Add(e.InnerException);
-				Debug.LogError(e.InnerException);
+				Report(e.InnerException);
 				return null;
 			}
+		}
+
+		/// <summary>A script's exception is logged and kept, and the frame goes on.</summary>
+		internal static void Report(Exception e) {
+			errors.Add(e);
+			Debug.LogError(e);
 		}
 
 		internal static void Awake(Component c) {
@@ -200,8 +205,7 @@ namespace UnityEngine {
 					return;
 				}
 			} catch (Exception e) {
-				errors.Add(e);
-				Debug.LogError(e);
+				Report(e);
 				return;
 			}
 			var wait = routine.body.Current as WaitForSeconds;
