@@ -12,8 +12,8 @@ public class AppPurchaseManager : SingletonMonoBehaviour<AppPurchaseManager> {
 		PopUpManager.IsConnectingShop = true;
 		Store.Purchase(ItemManager.SPECIAL_ITEM_ID[index], paid => {
 			PopUpManager.IsConnectingShop = false;
+			// 支払われなければ何もしない。購入を頼んだダイアログ（倒産ダイアログなど）は開いたまま
 			if (!paid) {
-				PopUpManager.Instance.PopDefaultPopUp("購入できませんでした");
 				return;
 			}
 			DataManager.PuchaseItem();

@@ -26,14 +26,14 @@ public class PurchaseTests {
 	}
 
 	[Fact]
-	public void AnUnpaidPurchaseSaysSoAndChangesNothing() {
+	public void AnUnpaidPurchaseLeavesTheDialogOpenAndChangesNothing() {
 		Play.Game();
 		Play.Do("press NormalItemView ClickSpecialItemBtn", "press ItemNode_2 ClickSelf");
 		var dialog = Play.Find("popUp").GetComponent<BuySpecialItemPopUpDialog>();
 		Assert.Equal(ItemManager.SPECIAL_ITEM_NAME[2], dialog.ItemName.text);
 		var printed = Play.Do("press popUp BuyItem");
 		Assert.Contains("store: tvcm not paid", printed);
-		Assert.Equal("購入できませんでした", Play.Find("popUp").GetComponent<DefaultPopUpDialog>().message.text);
+		Assert.Same(dialog, Play.Find("popUp").GetComponent<BuySpecialItemPopUpDialog>());
 		Assert.False(DataManager.IsActive2000Boost());
 		Assert.False(DataManager.IsPurchaseItem);
 		Assert.False(PopUpManager.IsConnectingShop);
@@ -67,6 +67,21 @@ public class PurchaseTests {
 		Assert.True(DataManager.IsActiveCamera());
 		Assert.True(DataManager.IsActive400Boost());
 		Assert.False(DataManager.IsActive2000Boost());
+	}
+
+	[Fact]
+	public void AnUnpaidRescueLeavesTheBankruptDialogUntilTheRestart() {
+		Play.Game(() => {
+			PlayerPrefs.SetString("totalCapital", "1000");
+			Play.SleptFor(TimeSpan.FromDays(5));
+		});
+		Assert.Contains("store: wairo not paid", Play.Do("press popUp ClickBuyItem"));
+		Assert.NotNull(Play.Find("popUp").GetComponent<BankruptPopUpDialog>());
+		Assert.True(DataManager.IsBankrupt());
+		Assert.False(DataManager.IsKsk());
+		Play.Do("press popUp ClickRestart");
+		Assert.Equal("0C", Play.Text("CapitalTx"));
+		Assert.False(DataManager.IsBankrupt());
 	}
 
 	[Fact]
