@@ -72,7 +72,7 @@ public class PurchaseTests {
 	[Fact]
 	public void AnUnpaidRescueLeavesTheBankruptDialogUntilTheRestart() {
 		Play.Game(() => {
-			PlayerPrefs.SetString("totalCapital", "1000");
+			DataManager.SetCapital(1000);
 			Play.SleptFor(TimeSpan.FromDays(5));
 		});
 		Assert.Contains("store: wairo not paid", Play.Do("press popUp ClickBuyItem"));
