@@ -103,9 +103,9 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 				withCameraRate = DataManager.GetCameraActivedTimeFromSleep() / pastSecond;
 			}
 			noCameraRate -= withCameraRate;
-			// The new amount is added to sleeping capital not yet collected, and the camera and
-			// sleeping powers below then apply to that total as well.
-			ulong tempIncome = DataManager.GetSleepingCapital();
+			// The camera and sleeping powers below apply to this sleep's amount only; sleeping
+			// capital not yet collected is added after them.
+			ulong tempIncome = 0;
 
 			// This branch runs only when a 2000 or 400 boost was started and has ended while away;
 			// then the away time is split into spans with both boosts, one boost and none.
@@ -170,7 +170,7 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 			}
 			
 			// Casting to ulong drops fractions of a unit.
-			tempIncome = (ulong)(tempIncome * noCameraRate * DataManager.GetSleepingPower() + tempIncome * withCameraRate * DataManager.GetSleepingWithCameraPower());
+			tempIncome = DataManager.GetSleepingCapital() + (ulong)(tempIncome * noCameraRate * DataManager.GetSleepingPower() + tempIncome * withCameraRate * DataManager.GetSleepingWithCameraPower());
 			Debug.Log("TempIncome:" + tempIncome + "/ no " + noCameraRate + ":with " + withCameraRate);
 	
 			DataManager.ClearAppIntoSleepTime();

@@ -32,6 +32,24 @@ public class TimeAwayTests {
 	}
 
 	[Fact]
+	public void EarningsLeftUncollectedStayWholeWhenTheAppSleepsAgain() {
+		Play.Game(() => {
+			Play.SetLevel(1, 10);
+			Play.SleptFor(TimeSpan.FromHours(2));
+		});
+		double income = IncremeterManager.Instance.income;
+		ulong earned = DataManager.GetSleepingCapital();
+		Play.Do("pause");
+		Play.SleptFor(TimeSpan.FromHours(1));
+		Play.Do("resume");
+		AssertAbout(earned + income * 3600 * 0.05, DataManager.GetSleepingCapital());
+		var capital = IncremeterManager.Instance.capital;
+		var total = DataManager.GetSleepingCapital();
+		Play.Do("press wakeupPopUp ClickOK");
+		Assert.Equal(capital + total, IncremeterManager.Instance.capital);
+	}
+
+	[Fact]
 	public void TheCameraSharesAndBoostsEndingWhileAwayCountInTheirSpans() {
 		Play.Game(() => {
 			Play.SetLevel(1, 10);
