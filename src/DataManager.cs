@@ -397,7 +397,7 @@ public class DataManager {
 		cameraStartTime = GetBoostStartTime(PP_CAMERA_START_TIME);
 		AchieveManager.ReportAchivement(AchivementIndex.monitoring, 1);	
 
-		float power = ItemManager.CAMERA_AFFECT[UnityEngine.Random.Range(0, ItemManager.CAMERA_AFFECT.Length - 1)];
+		float power = ItemManager.CAMERA_AFFECT[UnityEngine.Random.Range(0, ItemManager.CAMERA_AFFECT.Length)];
 		cameraPower = power;
 		PlayerPrefs.SetFloat(PP_CAMERA_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.CAMERA, power);
@@ -624,7 +624,7 @@ public class DataManager {
 
 		
 		AchieveManager.ReportAchivement(AchivementIndex.tvcm, 1);	
-		float power = ItemManager.BOOST_2000_AFFECT[UnityEngine.Random.Range(0, ItemManager.BOOST_2000_AFFECT.Length - 1)];
+		float power = ItemManager.BOOST_2000_AFFECT[UnityEngine.Random.Range(0, ItemManager.BOOST_2000_AFFECT.Length)];
 		boost2000Power = power;
 		PlayerPrefs.SetFloat(PP_BOOST_2000_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.BOOST_2000, power);
@@ -641,7 +641,7 @@ public class DataManager {
 		boost400StartTime = GetBoostStartTime(PP_BOOST_400_START_TIME);
 
 		
-		float power = ItemManager.BOOST_400_AFFECT[UnityEngine.Random.Range(0, ItemManager.BOOST_400_AFFECT.Length - 1)];
+		float power = ItemManager.BOOST_400_AFFECT[UnityEngine.Random.Range(0, ItemManager.BOOST_400_AFFECT.Length)];
 		boost400Power = power;
 		PlayerPrefs.SetFloat(PP_BOOST_400_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.BOOST_400, power);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -57,6 +59,25 @@ public class PurchaseTests {
 		Assert.NotNull(Play.Find(badge));
 		Assert.True(DataManager.IsPurchaseItem);
 		Assert.Equal(slot != 3, Play.Find("IncomeTx").GetComponent<Text>().color.Equals(Color.red));
+	}
+
+	[Fact]
+	public void EveryPowerInTheTablesCanBeDrawn() {
+		Play.Game();
+		Store.answersPaid = true;
+		var tables = new[] {
+			Tuple.Create(1, "boost400Power", ItemManager.BOOST_400_AFFECT),
+			Tuple.Create(2, "boost2000Power", ItemManager.BOOST_2000_AFFECT),
+			Tuple.Create(3, "cameraPower", ItemManager.CAMERA_AFFECT)
+		};
+		foreach (var table in tables) {
+			var drawn = new SortedSet<float>();
+			for (int i = 0; i < 200; i++) {
+				AppPurchaseManager.Instance.BuyItem(table.Item1);
+				drawn.Add(PlayerPrefs.GetFloat(table.Item2, 0));
+			}
+			Assert.Equal(table.Item3.OrderBy(power => power), drawn);
+		}
 	}
 
 	[Fact]
