@@ -445,8 +445,8 @@ public class DataManager {
 	}
 	
 	public static string GetPowerPercentage(float ratio) {
-		// Rounds up, so 0.123 shows as "13%".
-		return Mathf.CeilToInt(ratio * 100).ToString() + "%";	
+		// Rounds up, so 0.123 shows as "13%"; in decimal, so 0.3 shows as "30%" despite its float error.
+		return Math.Ceiling((decimal)ratio * 100).ToString() + "%";	
 	}
 	
 	public static float GetAdBoostPower() {

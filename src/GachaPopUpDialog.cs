@@ -66,8 +66,9 @@ public class GachaPopUpDialog : DefaultPopUpDialog
 
     public void SetUp(SPECIAL_ITEM_INDEX ID, float ratio)
     {
-        // Rounds up to a whole percent, e.g. a ratio of 1.234 gives 124.
-        per = Mathf.CeilToInt(ratio * 100);
+        // Rounds up to a whole percent, e.g. a ratio of 1.234 gives 124; in decimal, so a ratio of
+        // 0.3 gives 30 and not the 31 of its float error.
+        per = (int)System.Math.Ceiling((decimal)ratio * 100);
         if (ID == SPECIAL_ITEM_INDEX.BOOST_400)
         {
             // Name indexes: 1 for BOOST_400, 2 for BOOST_2000, 3 for anything else.

@@ -66,10 +66,6 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public static int CeilToInt(float f) {
-			return (int)Math.Ceiling(f);
-		}
-
 		public static int FloorToInt(float f) {
 			return (int)Math.Floor(f);
 		}
