@@ -80,7 +80,7 @@ public class SettingManager : MonoBehaviour {
 		if (!DataManager.LoadNotificationEnabled ()) {
 			NotificationManager.cancelAllNotification ();
 		}
-		AppManager.Instance.Google.LogEvent ("Notification", nowFlag ? "On Notification" : "Off Notification", "");
+		AppManager.Instance.Google.LogEvent ("Notification", !nowFlag ? "On Notification" : "Off Notification", "");
 	}
 
 	public void ClickRestoreButton(){
