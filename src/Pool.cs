@@ -21,7 +21,7 @@ public class Pool : MonoBehaviour {
 
 	/// <summary>
 	/// Returns the first inactive entry, after activating it. Destroyed entries are recreated
-	/// inactive. Returns null when no entry is free.
+	/// inactive and then taken like any free one. Returns null when no entry is free.
 	/// </summary>
 	public GameObject GetObject(){
 		for (int i = 0; i < ObjectPool.Length; i++) {
@@ -33,6 +33,7 @@ public class Pool : MonoBehaviour {
 			} else {
 				ObjectPool [i] = Instantiate (ObjectToPool) as GameObject;
 				ObjectPool [i].SetActive (false);
+				i--;
 			}
 		}
 		return null;

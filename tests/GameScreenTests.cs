@@ -175,10 +175,10 @@ public class GameScreenTests {
 		Assert.Null(pool.GetObject());
 		UnityEngine.Object.Destroy(first);
 		Play.Do("wait 0.1");
-		Assert.Null(pool.GetObject());
 		var again = pool.GetObject();
 		Assert.True(again.activeSelf);
 		Assert.NotSame(first, again);
+		Assert.Null(pool.GetObject());
 	}
 
 	[Fact]
