@@ -107,19 +107,15 @@ public const float ITEM_COST_RATIO_BY_JUMP_UP_LEVEL = 1.30f;
 		return 0;
 	}
 
-	/// <summary>
-	/// These numbers are icon indices; returning NORMAL_ITEM_SUM and
-	/// NEED_COUNTRY_LEVEL_BUYING_WORLD depends on those constants keeping their current values.
-	/// </summary>
 	public static int GetSpecialIconIndexByID(SPECIAL_ITEM_INDEX ID){
 		if(ID == SPECIAL_ITEM_INDEX.STARTER_SET){
 			return 21;
 		} else if(ID == SPECIAL_ITEM_INDEX.BOOST_2000){
 			return 14;
 		} else if(ID == SPECIAL_ITEM_INDEX.BOOST_400){
-			return NORMAL_ITEM_SUM;
+			return 13;
 		} else if(ID == SPECIAL_ITEM_INDEX.CAMERA){
-			return NEED_COUNTRY_LEVEL_BUYING_WORLD;
+			return 15;
 		} else if(ID == SPECIAL_ITEM_INDEX.KSK){
 			return 16;
 		}else if(ID == SPECIAL_ITEM_INDEX.DEBUG_RESET_CAPITAL){
