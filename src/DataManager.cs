@@ -220,7 +220,7 @@ public class DataManager {
 	public static void ClearAllLevelAndCapital() {
 		SetCapital(0);
 		// Clears items 0 to 12, while the next method keeps item 12's level.
-		for (int i = 0; i < 13; i++) {
+		for (int i = 0; i < ItemManager.NORMAL_ITEM_SUM; i++) {
 			ClearItemLevel(i);
 		}
 	}
@@ -270,7 +270,7 @@ public class DataManager {
 	
 	public static double GetIncome() {
 		double income = 0;
-		for (int i = 0; i < 13; i++) {
+		for (int i = 0; i < ItemManager.NORMAL_ITEM_SUM; i++) {
 
 			// Items 0 and 12 produce no idle income. Item 0's level drives tap income instead.
 			if (i == 0 || i == 12 ) continue;
@@ -296,7 +296,7 @@ public class DataManager {
 	
 	public static bool CheckIsBuyWorld() {
 		// Buying a world needs item 11 at level 15 or higher.
-		if (GetNormalItemLevel(11) >= 15) {
+		if (GetNormalItemLevel(11) >= ItemManager.NEED_COUNTRY_LEVEL_BUYING_WORLD) {
 			return true;
 		} else {
 			return false;
@@ -328,8 +328,8 @@ public class DataManager {
 			i *= 1.12f;
 			// Every level multiplies the cost by 1.12, and levels j = 5, 10, 15… also multiply it
 			// by 1.3. For a base of 100, the cost at level 6 is about 100 × 1.12^6 × 1.3 ≈ 256.6.
-			if (j != 0 && j%5 == 0) {
-				i *= 1.3f;
+			if (j != 0 && j%ItemManager.ITEM_COST_JUMP_UP_LEVEL == 0) {
+				i *= ItemManager.ITEM_COST_RATIO_BY_JUMP_UP_LEVEL;
 			}
 		}
 		return i;
@@ -337,7 +337,7 @@ public class DataManager {
 	
 	public static ulong GetUsedCapitalInGame() {
 		double cost = 0;
-		for (int i = 0; i < 13; i++) {
+		for (int i = 0; i < ItemManager.NORMAL_ITEM_SUM; i++) {
 			int itemLevel = GetNormalItemLevel(i);
 			if (itemLevel == 0) {
 				// Stops at the first item with level 0, since items unlock in index order. Levels
@@ -353,12 +353,12 @@ public class DataManager {
 	}
 	
 	public static int GetUnlockItemNomber() {
-		for (int i = 0; i < 13; i++) {
+		for (int i = 0; i < ItemManager.NORMAL_ITEM_SUM; i++) {
 			if (GetNormalItemLevel(i) == 0) {
 				return i;
 			}
 		}
-		return 13;
+		return ItemManager.NORMAL_ITEM_SUM;
 	}
 	
 	public static int GetNormalItemLevel(int itemNo) {

@@ -31,9 +31,7 @@ public class GameListView : MonoBehaviour
         CloseScrollViewArea.SetActive(false);
 
         // Creates buttons 0 to 9, so CharisoLinkManager's tables need at least 10 entries.
-        int itemCount = 10;
-
-        for (int i = 0; i<itemCount; i++)
+        for (int i = 0; i<CharisoLinkManager.ANDROID_ITEM_SUM; i++)
         {
             var itemObjct = Instantiate(GameBtnPrefab);
             itemObjct.GetComponent<GameItemBtn>().SetUp(i);

@@ -58,7 +58,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	public GameObject Default;
 	public GameObject Rival;
 
-	public GameObject[] Buildings = new GameObject[13];
+	public GameObject[] Buildings = new GameObject[ItemManager.NORMAL_ITEM_SUM];
 
 	public GameObject BatchBase;
 	public GameObject BatchPrefab;
@@ -148,7 +148,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		adElapsed += Time.deltaTime;
 		// The timer is not reset while the other conditions fail, so the popup appears as soon as
 		// they hold after 45s.
-		if (adElapsed > 45 && DataManager.IsIdlingAdBoost () == false && AppManager.Instance.IsPreparedAdMovie ()) {
+		if (adElapsed > DataManager.BOOST_AD_GAME_STARTING_IDLE_TIME && DataManager.IsIdlingAdBoost () == false && AppManager.Instance.IsPreparedAdMovie ()) {
 			adElapsed = 0f;
 			PopUpManager.Instance.PopAdPopUp ();
 		}

@@ -36,7 +36,7 @@ public class NormalItemView : SingletonMonoBehaviour<NormalItemView> {
 	/// Cached cost per normal item slot. 0 means locked or not yet filled, -1 means max level;
 	/// Update skips both.
 	/// </summary>
-	private double[] normalItemCosts = new double[13];
+	private double[] normalItemCosts = new double[ItemManager.NORMAL_ITEM_SUM];
 
 
 	void Start () {
@@ -122,7 +122,7 @@ public class NormalItemView : SingletonMonoBehaviour<NormalItemView> {
 		ResetItemList();
 		int nomber = DataManager.GetUnlockItemNomber();
 
-		for(int i = 0; i < 13; i++){
+		for(int i = 0; i < ItemManager.NORMAL_ITEM_SUM; i++){
 			//リストを表示
 			GameObject obj = Instantiate(NormalItemNodePrefab) as GameObject;
 			obj.transform.SetParent (Content.transform);
@@ -145,7 +145,7 @@ public class NormalItemView : SingletonMonoBehaviour<NormalItemView> {
 	private void CreateSpecialItemList(){
 		ResetItemList();
 
-		for(int i = 0; i < 5; i++){
+		for(int i = 0; i < ItemManager.SPECIAL_ITEM_SUM_FOR_REAL; i++){
 			// Slot 0 is listed only while the sale offer time is active.
 			if(i == 0 && !DataManager.IsActiveItemOfferTime()){
 				continue;

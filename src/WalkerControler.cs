@@ -20,7 +20,7 @@ public class WalkerControler : MonoBehaviour {
 			this.transform.localPosition = new Vector3(pos.x + Speed, newY, pos.z);
 			// Moving right, the walker is removed past x 460 or below y -550. Moving left, it is
 			// removed only past x -460.
-			if(this.transform.localPosition.x > 460 || this.transform.localPosition.y < -550){
+			if(this.transform.localPosition.x > 460 || this.transform.localPosition.y < GameManager.BASE_Y_DEAD){
 				Destroy(this.gameObject);
 			}
 		} else {
