@@ -137,7 +137,7 @@ public class DataManager {
 	/// <summary>
 	/// The number of DateTime ticks in one second.
 	/// </summary>
-	private const int NANO = 10000000;
+	private const int TICKS_PER_SECOND = 10000000;
 
 	private const string PP_BGM_ENABLED = "bgmEnabled"; 
 	private const string PP_SE_ENABLED = "seEnabled"; 
@@ -605,9 +605,9 @@ public class DataManager {
 		// result is the boost's remaining seconds at the moment the app went to sleep. It is
 		// negative when the boost had already ended before sleep. The sleep time must be set,
 		// because Convert.ToInt64 throws on an empty string.
-		long end = duration * NANO + GetBoostStartTime(Key);
+		long end = duration * TICKS_PER_SECOND + GetBoostStartTime(Key);
 		Debug.Log("end:" + end + " sleep:" + GetAppIntoSleepTimeLong());
-		return (end - GetAppIntoSleepTimeLong()) / (double) DataManager.NANO;
+		return (end - GetAppIntoSleepTimeLong()) / (double) DataManager.TICKS_PER_SECOND;
 	}
 	
 	public static void StartItemOffer() {
@@ -736,7 +736,7 @@ public class DataManager {
 		double distanceTicks = nowTicks - prevTicks;
 		// A tick is 100 ns, so dividing by 10,000,000 gives seconds. For example, 864,000,000,000
 		// ticks gives 86,400 s.
-		return distanceTicks / NANO;//c*10^-7
+		return distanceTicks / TICKS_PER_SECOND;//c*10^-7
 	}
 
 	public static string GetTimeOfTicketSupply() {

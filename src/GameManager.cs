@@ -161,81 +161,81 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	/// searched by, or a new one is created every frame.
 	/// </summary>
 	private void UpdateBatch(){
-		GameObject huyakaku = GameObject.Find ("B_Ad");
-		GameObject union = GameObject.Find ("B_Uni");
-		GameObject eigoku = GameObject.Find ("B_4b");
-		GameObject niwaku = GameObject.Find ("B_20b");
-		GameObject hpCam = GameObject.Find ("B_Cam");
+		GameObject adBatch = GameObject.Find ("B_Ad");
+		GameObject unionBatch = GameObject.Find ("B_Uni");
+		GameObject boost400Batch = GameObject.Find ("B_4b");
+		GameObject boost2000Batch = GameObject.Find ("B_20b");
+		GameObject cameraBatch = GameObject.Find ("B_Cam");
 
 		if (DataManager.IsActiveAdBoost()) {
-			if (huyakaku == null) {
-				huyakaku = Instantiate (BatchPrefab) as GameObject;
-				huyakaku.transform.SetParent (BatchBase.transform);
-				huyakaku.name = "B_Ad";
-				huyakaku.transform.localScale = new Vector3 (1f, 1f, 1f);
+			if (adBatch == null) {
+				adBatch = Instantiate (BatchPrefab) as GameObject;
+				adBatch.transform.SetParent (BatchBase.transform);
+				adBatch.name = "B_Ad";
+				adBatch.transform.localScale = new Vector3 (1f, 1f, 1f);
 			}
 		} else {
-			if (huyakaku != null) {
-				Destroy (huyakaku);
+			if (adBatch != null) {
+				Destroy (adBatch);
 			}
 		}
 
 		if (DataManager.IsActiveUnionBoost ()) {
-			if (union == null) {
-				union = Instantiate (BatchPrefab) as GameObject;
-				union.transform.SetParent (BatchBase.transform);
-				union.transform.localScale = new Vector3 (1f, 1f, 1f);
-				union.name = "B_Uni";
-				union.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [AchieveManager.Instance.SquareIcon.Length - 1];
+			if (unionBatch == null) {
+				unionBatch = Instantiate (BatchPrefab) as GameObject;
+				unionBatch.transform.SetParent (BatchBase.transform);
+				unionBatch.transform.localScale = new Vector3 (1f, 1f, 1f);
+				unionBatch.name = "B_Uni";
+				unionBatch.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [AchieveManager.Instance.SquareIcon.Length - 1];
 			}
 		} else {
-			if (union != null) {
-				Destroy (union);
+			if (unionBatch != null) {
+				Destroy (unionBatch);
 			}
 		}
 
 		if (DataManager.IsActive400Boost ()) {
-			if (eigoku == null) {
-				eigoku = Instantiate (BatchPrefab) as GameObject;
-				eigoku.transform.SetParent (BatchBase.transform);
-				eigoku.transform.localScale = new Vector3 (1f, 1f, 1f);
-				eigoku.name = "B_4b";
-				eigoku.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.Get400BoostPower ());
-				eigoku.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [13];
+			if (boost400Batch == null) {
+				boost400Batch = Instantiate (BatchPrefab) as GameObject;
+				boost400Batch.transform.SetParent (BatchBase.transform);
+				boost400Batch.transform.localScale = new Vector3 (1f, 1f, 1f);
+				boost400Batch.name = "B_4b";
+				boost400Batch.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.Get400BoostPower ());
+				boost400Batch.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [13];
 			}
 		} else {
-			if (eigoku != null) {
-				Destroy (eigoku);
+			if (boost400Batch != null) {
+				Destroy (boost400Batch);
 			}
 		}
 
 		if (DataManager.IsActive2000Boost ()) {
-			if (niwaku == null) {
-				niwaku = Instantiate (BatchPrefab) as GameObject;
-				niwaku.transform.SetParent (BatchBase.transform);
-				niwaku.transform.localScale = new Vector3 (1f, 1f, 1f);
-				niwaku.name = "B_20b";
-				niwaku.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.Get2000BoostPower ());
-				niwaku.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [14];
+			if (boost2000Batch == null) {
+				boost2000Batch = Instantiate (BatchPrefab) as GameObject;
+				boost2000Batch.transform.SetParent (BatchBase.transform);
+				boost2000Batch.transform.localScale = new Vector3 (1f, 1f, 1f);
+				boost2000Batch.name = "B_20b";
+				boost2000Batch.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.Get2000BoostPower ());
+				boost2000Batch.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [14];
 			}
 		} else {
-			if (niwaku != null) {
-				Destroy (niwaku);
+			if (boost2000Batch != null) {
+				Destroy (boost2000Batch);
 			}
 		}
 
 		if (DataManager.IsActiveCamera ()) {
-			if (hpCam == null) {
-				hpCam = Instantiate (BatchPrefab) as GameObject;
-				hpCam.transform.SetParent (BatchBase.transform);
-				hpCam.transform.localScale = new Vector3 (1f, 1f, 1f);
-				hpCam.name = "B_Cam";
-				hpCam.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.GetSleepingWithCameraPower());
-				hpCam.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [15];
+			if (cameraBatch == null) {
+				cameraBatch = Instantiate (BatchPrefab) as GameObject;
+				cameraBatch.transform.SetParent (BatchBase.transform);
+				cameraBatch.transform.localScale = new Vector3 (1f, 1f, 1f);
+				cameraBatch.name = "B_Cam";
+				cameraBatch.transform.FindChild ("Text").GetComponent<Text> ().text = DataManager.GetPowerPercentage (DataManager.GetSleepingWithCameraPower());
+				cameraBatch.GetComponent<Image> ().sprite = AchieveManager.Instance.SquareIcon [15];
 			}
 		} else {
-			if (hpCam != null) {
-				Destroy (hpCam);
+			if (cameraBatch != null) {
+				Destroy (cameraBatch);
 			}
 		}
 

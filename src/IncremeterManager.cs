@@ -362,15 +362,15 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 	
 	public void AddSleepingCapital(){
 		// Cleared before adding, so the same amount cannot be collected twice.
-		ulong income = DataManager.GetSleepingCapital();
+		ulong sleepingCapital = DataManager.GetSleepingCapital();
 		DataManager.ClearSleepingCapital();
-		capital += income;
-		DataManager.AllCapitalInGame += income;
+		capital += sleepingCapital;
+		DataManager.AllCapitalInGame += sleepingCapital;
 
 		DataManager.SetCapital(capital);
 		DataManager.SaveData();
 		if(AppManager.sequence == AppManager.SEQUENCE.GAME){
-			SingletonMonoBehaviour<GameManager>.Instance.PopIncome(income);
+			SingletonMonoBehaviour<GameManager>.Instance.PopIncome(sleepingCapital);
 			SoundManager.SeCoin();
 		}
 	}

@@ -52,19 +52,19 @@ public class SettingManager : MonoBehaviour {
 	/// </summary>
 	public void ClickBgmButton(){
 		SoundManager.SeDecide ();
-		bool hoge = SoundManager.Instance.toggleBGM ();
+		bool isEnabled = SoundManager.Instance.toggleBGM ();
 		UpdateUI ();
-		AppManager.Instance.Google.LogEvent ("Sound", hoge ? "On BGM" : "Off BGM", "BGM");
+		AppManager.Instance.Google.LogEvent ("Sound", isEnabled ? "On BGM" : "Off BGM", "BGM");
 	}
 
 	/// <summary>
 	/// SEボタンを押したときに行われる
 	/// </summary>
 	public void ClickSeButton(){
-		bool hoge = SoundManager.Instance.toggleSE ();
+		bool isEnabled = SoundManager.Instance.toggleSE ();
 		UpdateUI ();
 		SoundManager.SeDecide ();
-		AppManager.Instance.Google.LogEvent ("Sound", hoge ? "On SE" : "Off SE", "SE");
+		AppManager.Instance.Google.LogEvent ("Sound", isEnabled ? "On SE" : "Off SE", "SE");
 	}
 
 	/// <summary>
