@@ -401,8 +401,7 @@ public class DataManager {
 		cameraPower = power;
 		PlayerPrefs.SetFloat(PP_CAMERA_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.CAMERA, power);
-		int prev = GetBuyCameraCount();
-		int result = prev + 1;
+		int result = GetBuyCameraCount() + 1;
 		PlayerPrefs.SetInt(PP_CAMERA_COUNT, result);
 	}
 	
@@ -628,8 +627,7 @@ public class DataManager {
 		boost2000Power = power;
 		PlayerPrefs.SetFloat(PP_BOOST_2000_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.BOOST_2000, power);
-		int prev = GetBuy2000BoostCount();
-		int result = prev + 1;
+		int result = GetBuy2000BoostCount() + 1;
 		if (result >= 3) {
 			AchieveManager.ReportAchivement(AchivementIndex.tvcm_3, 1);
 		}
@@ -646,8 +644,7 @@ public class DataManager {
 		PlayerPrefs.SetFloat(PP_BOOST_400_POWER, power);
 		SingletonMonoBehaviour<PopUpManager>.Instance.PopGachaPopUp (SPECIAL_ITEM_INDEX.BOOST_400, power);
 		AchieveManager.ReportAchivement(AchivementIndex.magazinead, 1);	
-		int prev = GetBuy400BoostCount();
-		int result = prev + 1;
+		int result = GetBuy400BoostCount() + 1;
 		if (result >= 3) {
 			AchieveManager.ReportAchivement(AchivementIndex.magazinead_3, 1);
 		}
@@ -666,8 +663,7 @@ public class DataManager {
 		PlayerPrefs.SetString(PP_BOOST_AD_START_TIME, System.DateTime.Now.Ticks.ToString());
 		boostAdStartTime = GetBoostStartTime(PP_BOOST_AD_START_TIME);
 		AchieveManager.ReportAchivement(AchivementIndex.watch_movie, 1);	
-		int prev = GetAdBoostCount();
-		int result = prev + 1;
+		int result = GetAdBoostCount() + 1;
 		PlayerPrefs.SetInt(PP_BOOST_AD_COUNT, result);		
 	}
 	
@@ -732,8 +728,7 @@ public class DataManager {
 		// Uses local DateTime.Now ticks, so changing the device clock shifts every elapsed time.
 		// Setting the clock back makes the result negative.
 		long nowTicks = DateTime.Now.Ticks;
-		long prevTicks = time;
-		double distanceTicks = nowTicks - prevTicks;
+		double distanceTicks = nowTicks - time;
 		// A tick is 100 ns, so dividing by 10,000,000 gives seconds. For example, 864,000,000,000
 		// ticks gives 86,400 s.
 		return distanceTicks / TICKS_PER_SECOND;//c*10^-7

@@ -260,7 +260,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 			walker.transform.localPosition = new Vector3 (BASE_R_X, Random.Range (BASE_R_Y_MIN, BASE_R_Y_MAX), -1f);
 		}
 		// Speed ranges from 0.528 to 0.928.
-		walker.GetComponent<WalkerControler>().SetUpWalker(isRight, 0.52800006f + WALKER_SPEED * Random.value * 0.5f, BASE_XY_RATIO);
+		walker.GetComponent<WalkerControler>().SetUpWalker(isRight, WALKER_SPEED * 0.66f + WALKER_SPEED * Random.value * 0.5f, BASE_XY_RATIO);
 		walker.transform.localScale = pastScale;
 	}
 

@@ -243,9 +243,8 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 	public void UpdataItemLevel(int itemId,double cost){
 		DecrementCapital(cost);
 
-		int index = itemId;
-		int nowLevel = DataManager.UpdataNormalItemLevel(index);
-		AchieveManager.CheckItemLevelAchievement(index,nowLevel);
+		int nowLevel = DataManager.UpdataNormalItemLevel(itemId);
+		AchieveManager.CheckItemLevelAchievement(itemId,nowLevel);
 
 		DataManager.SetCapital(capital);
 		UpdataIncome();
@@ -260,9 +259,8 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
 	/// </summary>
 	public void UpdataItemLevelWithEarth(int itemId,double cost){
 
-		int index = itemId;
-		int nowLevel = DataManager.UpdataNormalItemLevel(index);
-		AchieveManager.CheckItemLevelAchievement(index,nowLevel);
+		int nowLevel = DataManager.UpdataNormalItemLevel(itemId);
+		AchieveManager.CheckItemLevelAchievement(itemId,nowLevel);
 
 		UpdataIncome();
 		DataManager.SaveData();
@@ -294,7 +292,7 @@ public class IncremeterManager : SingletonMonoBehaviour<IncremeterManager> {
                                         (DataManager.IsActiveUnionBoost() ? DataManager.GetUnionBoostPower() : 1f);
 
         // Taps in the last second times tap income approximates tap earnings per second.
-        double tapIncome = tapTimeStamps.Count * (DataManager.GetTapIncomeByLevel() * (ulong)(DataManager.IsActiveAdBoost() ? DataManager.GetAdBoostPower() : 1f));
+        double tapIncome = tapTimeStamps.Count * (DataManager.GetTapIncomeByLevel() * (DataManager.IsActiveAdBoost() ? DataManager.GetAdBoostPower() : 1f));
 
         double viewIncome = actionUpIncome + tapIncome;
         

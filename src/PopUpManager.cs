@@ -110,7 +110,7 @@ public class PopUpManager : SingletonMonoBehaviour<PopUpManager>    // ポップ
             // Divides by GetSleepingPower, so the shown amount is sleepingCapital scaled down by
             // that power. For example, 1,000 with a power of 4 shows "250C". A power of zero makes
             // the rate infinite.
-            float idlerate = 1.0f / (float)DataManager.GetSleepingPower();
+            float idlerate = 1.0f / DataManager.GetSleepingPower();
             popUp.GetComponent<WakeUpPopUpDialog>().SetIdleIncome(String.Format("{0:#,0}", sleepingCapital * idlerate) + "C");
             AppManager.Instance.PopScene("WakeUpPopUpNoCam");
         }
